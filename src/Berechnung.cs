@@ -134,9 +134,121 @@ namespace Calculator
 			anzahl_waves=waves;
 		}
 		///////////////////////////////////////////////////////
+		public void start_calculation()
+		{	double amph_odds=0, amph_ipc=0;
+
+			_get_input_data_from_tabpage1();
+			_create_input_data();
+			if (!Error_check())
+				return;
+			_initialize();
+			_calculate();
+			_merge_result_matrix();
+
+			// Amphibious assault with save air: the ground units fight on alone, with no retreat,
+			// from the states where the air left, and the air that left counts as kept.
+			if (amphibious_assault && Retreat_save_air)
+			{	for (i=0; i<table_size; i++)
+					for (j=0; j<table_size; j++)
+					{	amph_odds += output_amph_matrix[i,j];
+						amph_ipc  += output_ipc_amph_matrix[i,j];
+					}
+				_create_input_data_amphibious();
+				// the average value of the air that left is taken off the attacker's loss
+				if (amph_odds>0)
+					ipc_attacker_all -= amph_ipc/amph_odds;
+				fighter = bomber = fighter_possibly_hit = bomber_possibly_hit = 0;
+				fighter_in_battle = bomber_in_battle = air_in_battle = 0;
+				amph_matrix     = new double [1,1,table_size,table_size];
+				retreat_matrix  = new double [1,1,table_size,table_size];
+				ipc_matrix      = new double [1,1,table_size,table_size];
+				ipc_amph_matrix = new double [1,1,table_size,table_size];
+				result_matrix   = new double [1,1,table_size,table_size];
+				matrix = (double[,]) output_amph_matrix.Clone();
+
+				_make_defender_table();
+				_make_attacker_table();
+				_make_retreat_table();
+				_calculate_matrix();
+				_merge_result_matrix();
+
+				amph_ipc = 0;
+				for (i=0; i<table_size; i++)
+					for (j=0; j<table_size; j++)
+						amph_ipc += result_matrix[0,0,i,j]*ipc_matrix[0,0,i,j];
+			}
+			_show_results(amph_odds, amph_ipc);
+		}
+		///////////////////////////////////////////////////////
 		private void _initialize()
 		{
+			attacker_string_textBox      = parent.textBox1;
+			defender_string_textBox      = parent.textBox2;
+			attacker_odds_textBox        = parent.textBox3;
+			defender_odds_textBox        = parent.textBox4;
+			no_retreat_odds_textBox      = parent.textBox5;
+			retreat_odds_textBox         = parent.textBox6;
+			retreat_amph_odds_textBox    = parent.textBox7;
+			avg_ipc_textBox              = parent.textBox8;
+			avg_retreat_ipc_textBox      = parent.textBox9;
+			avg_retreat_amph_ipc_textBox = parent.textBox10;
+			overall_ipc_textBox          = parent.textBox11;
+			output_dataGrid              = parent.dataGrid1;
+			tabPage_to_focus             = parent.tabPage2;
+			output_dataTable             = new DataTable("results");
+		}
+		///////////////////////////////////////////////////////
+		private void _create_input_data()
+		{
+			anzahl_attacker   = units[0]+units[1]+units[2]+units[3]+units[4]+units[5]+units[6];
+			anzahl_defender   = units[9]+units[10]+units[11]+units[12]+units[13]+units[14]+units[15];
+			anzahl_amphibious = units[7]+units[8];
+			// jets are not shot at by aa-guns
+			anzahl_fighter     = units[3];
+			anzahl_fighter_jet = units[5];
+			anzahl_bomber      = units[4]+units[6];
+			anzahl_air         = anzahl_fighter+anzahl_fighter_jet+anzahl_bomber;
 
+			fighter_over_aa = bomber_over_aa = 0;
+			for (k=0; k<6; k++)
+			{	fighter_over_aa += additional_aa[0,k];
+				bomber_over_aa  += additional_aa[1,k];
+			}
+
+			table_size = Math.Max(anzahl_attacker, anzahl_defender)+1;
+			attacker_table   = new double [table_size, table_size+1];
+			defender_table   = new double [table_size, table_size+1];
+			amphibious_table = new double [anzahl_amphibious+1, anzahl_amphibious+2];
+
+			output_matrix             = new double [table_size,table_size];
+			output_ipc_matrix         = new double [table_size,table_size];
+			output_retreat_matrix     = new double [table_size,table_size];
+			output_ipc_retreat_matrix = new double [table_size,table_size];
+			output_amph_matrix        = new double [table_size,table_size];
+			output_ipc_amph_matrix    = new double [table_size,table_size];
+
+			ipc_attacker_all = units[0]*unit_inf[2] + units[1]*unit_rtl[2] + units[2]*unit_arm[2] + units[3]*unit_ftr[2]
+							 + units[4]*unit_bmb[2] + units[5]*unit_jet[2] + units[6]*unit_hbmb[2];
+
+			fighter_table = _make_aa_table(anzahl_fighter, 0);
+			bomber_table  = _make_aa_table(anzahl_bomber, 1);
+			fighter_possibly_hit = aa_gun==1 ? anzahl_fighter : fighter_over_aa;
+			bomber_possibly_hit  = aa_gun==1 ? anzahl_bomber  : bomber_over_aa;
+		}
+		///////////////////////////////////////////////////////
+		private double[,] _make_aa_table(int anzahl, int air_type)
+		{	double[,] table = new double [anzahl+1, anzahl+2];
+
+			// a plane over k additional aa-guns faces k shots more than the territory's gun
+			i=1;
+			for (k=0; k<6; k++)
+				for (x=additional_aa[air_type,k]; x>0 && i<=anzahl; x--, i++)
+					table[i,anzahl+1] = 1-Math.Pow(5.0/6, aa_gun+k+1);
+			for (; i<=anzahl; i++)
+				table[i,anzahl+1] = 1-Math.Pow(5.0/6, aa_gun);
+
+			_make_overall_table(table, anzahl, anzahl+1);
+			return table;
 		}
 		///////////////////////////////////////////////////////
 		private void _create_input_data_amphibious()
@@ -366,16 +478,8 @@ namespace Calculator
 				i++;
 			}
 
-			// insert first respectively extra value for "no battle occured, no ipc gained"
-			defender_table[0,0]=1;
-
 			// create overall defender_table
-			for	(x=1; x<=anzahl_defender; x++)
-			{	 for(y=0; y<anzahl_defender; y++)
-				{	defender_table[x,y]   = defender_table[x,y]   + defender_table[x-1,y]* (1-defender_table[x,table_size]);
-					defender_table[x,y+1] = defender_table[x,y+1] + defender_table[x-1,y]* defender_table[x,table_size];
-				}
-			}
+			_make_overall_table(defender_table, anzahl_defender, table_size);
 
 			// This is the total defender value, used as the baseline for value lost.
 			ipc_defender_all	 = ipc_defender[anzahl_defender];
@@ -399,18 +503,146 @@ namespace Calculator
 				i++;
 			}
 
-			// insert first respectively extra value for "no battle occured, no ipc gained"
-			amphibious_table[0,0]=1;
-
 			// create overall matrix
-			for	(x=1; x<=anzahl_amphibious; x++)
-			{	 for(y=0; y<anzahl_amphibious; y++)
-				{	amphibious_table[x,y]   = amphibious_table[x,y]   + 
-											  amphibious_table[x-1,y]* (1-amphibious_table[x,anzahl_amphibious+1]);
-					amphibious_table[x,y+1] = amphibious_table[x,y+1] + 
-											  amphibious_table[x-1,y]* amphibious_table[x,anzahl_amphibious+1];
+			_make_overall_table(amphibious_table, anzahl_amphibious, anzahl_amphibious+1);
+		}
+		//////////////////////////////////////////////////////////////////////////////////////////////
+		// Row x of a table holds the chances of 0..x hits by its first x units, from each unit's
+		// own chance in the given column.
+		private void _make_overall_table(double[,] table, int anzahl, int column)
+		{
+			// insert first respectively extra value for "no battle occured, no ipc gained"
+			table[0,0]=1;
+
+			for	(x=1; x<=anzahl; x++)
+			{	 for(y=0; y<anzahl; y++)
+				{	table[x,y]   = table[x,y]   + table[x-1,y]* (1-table[x,column]);
+					table[x,y+1] = table[x,y+1] + table[x-1,y]* table[x,column];
 				}
 			}
+		}
+		//////////////////////////////////////////////////////////////////////////////////////////////
+		private void _make_attacker_table()
+		{   ipc_attacker= new double [table_size];
+
+			// The kept ground unit is an arm if there is one, else a rtl, else an inf.
+			ool_attacker_arm = ool_attacker==1 && units[2]>0 ? 1 : 0;
+			ool_attacker_rtl = ool_attacker==1 && units[2]==0 && units[1]>0 ? 1 : 0;
+			ool_attacker_inf = ool_attacker - ool_attacker_arm - ool_attacker_rtl;
+
+			// position 1 is lost last
+			i=1;
+			_add_attacker(ool_attacker_arm, unit_arm[0], unit_arm[2]);
+			_add_attacker(ool_attacker_rtl, unit_rtl[0], unit_rtl[2]);
+			_add_attacker(ool_attacker_inf, unit_inf[0], unit_inf[2]);
+			if (units[6]>0)
+				_add_attacker(bomber_in_battle, unit_hbmb[0], unit_hbmb[2]);
+			else
+				_add_attacker(bomber_in_battle, unit_bmb[0], unit_bmb[2]);
+			_add_attacker(units[5], unit_jet[0], unit_jet[2]);
+			_add_attacker(fighter_in_battle, unit_ftr[0], unit_ftr[2]);
+			_add_attacker(units[2]-ool_attacker_arm, unit_arm[0], unit_arm[2]);
+			_add_attacker(units[1]-ool_attacker_rtl, unit_rtl[0], unit_rtl[2]);
+			// each rtl supports one inf, which attacks like a rtl
+			x_buffer = Math.Min(units[0]-ool_attacker_inf, units[1]);
+			_add_attacker(x_buffer, unit_rtl[0], unit_inf[2]);
+			_add_attacker(units[0]-ool_attacker_inf-x_buffer, unit_inf[0], unit_inf[2]);
+
+			_make_overall_table(attacker_table, anzahl_attacker-fighter-bomber, table_size);
+
+			// every surviving unit retreats with the attacker
+			ipc_attacker_groundunit = ipc_attacker;
+		}
+		//////////////////////////////////////////////////////////////////////////////////////////////
+		private void _add_attacker(int anzahl, double chance, double ipc)
+		{
+			for (k=anzahl; k>0; k--, i++)
+			{	ipc_attacker[i]       = ipc_attacker[i-1]       + ipc;
+				attacker_table[i,table_size] = chance;
+			}
+		}
+		//////////////////////////////////////////////////////////////////////////////////////////////
+		// attacking air alive among the first n attackers: it stands right after the kept ground unit
+		private int _air_alive(int n)
+		{	return Math.Min(Math.Max(n-ool_attacker, 0), air_in_battle+units[5]);	}
+		//////////////////////////////////////////////////////////////////////////////////////////////
+		private void _make_retreat_table()
+		{	double kill_all;
+
+			retreat_table = new double [2,table_size,table_size];
+			flag_table    = new bool [2,table_size,table_size];
+
+			for (i=1; i<=anzahl_attacker-fighter-bomber; i++)
+			{	retreat_table[0,i,0] = retreat_table[1,i,0] = 1;
+
+				for (j=1; j<=anzahl_defender; j++)
+				{	// the chance to win after the next round; [1] counts the later retreats as lost
+					for (x=0; x<=i; x++)
+						for (y=0; y<=j; y++)
+							if (x+y>0)
+							{	retreat_buffer = attacker_table[i,x]*defender_table[j,y];
+								retreat_table[0,i,j] += retreat_buffer*retreat_table[0,Math.Max(i-y,0),Math.Max(j-x,0)];
+								if (!flag_table[0,Math.Max(i-y,0),Math.Max(j-x,0)])
+									retreat_table[1,i,j] += retreat_buffer*retreat_table[1,Math.Max(i-y,0),Math.Max(j-x,0)];
+							}
+					retreat_zerohits = attacker_table[i,0]*defender_table[j,0];
+					retreat_table[0,i,j] /= 1-retreat_zerohits;
+					retreat_table[1,i,j] /= 1-retreat_zerohits;
+
+					if (i>=Retreat_min_attacker && j>Retreat_max_defender)
+						if (Retreat_absolut && retreat_table[0,i,j]<Retreat_value || Retreat_recursive && retreat_table[1,i,j]<Retreat_value)
+							flag_table[0,i,j] = true;
+
+					if (Retreat_strafe)
+					{	kill_all = 0;
+						for (x=j; x<=i; x++)
+							kill_all += attacker_table[i,x];
+						if (kill_all>Strafe_value)
+							flag_table[0,i,j] = true;
+					}
+
+					// Save air: in an amphibious assault the ground units can't retreat and fight on.
+					if (Retreat_save_air && _air_alive(i)>0 && retreat_table[0,i,j]<Save_air_value)
+						if (amphibious_assault && _air_alive(i)<i)
+							flag_table[1,i,j] = true;
+						else
+							flag_table[0,i,j] = true;
+				}
+			}
+		}
+		//////////////////////////////////////////////////////////////////////////////////////////////
+		private void _calculate_matrix()
+		{
+			for (i=anzahl_attacker-fighter-bomber; i>0; i--)
+				for (j=anzahl_defender; j>0; j--)
+				{	matrix_buffer = matrix[i,j];
+					if (matrix_buffer==0)
+						continue;
+
+					// a retreat comes after a round, so the starting state always fights
+					if (i<anzahl_attacker-fighter-bomber || j<anzahl_defender)
+					{	if (flag_table[0,i,j])
+						{	retreat_matrix[fighter,bomber,i,j] = matrix_buffer;
+							continue;
+						}
+						if (flag_table[1,i,j])
+						{	x = i-_air_alive(i);
+							amph_matrix[fighter,bomber,x,j]     += matrix_buffer;
+							ipc_amph_matrix[fighter,bomber,x,j] += matrix_buffer*(ipc_attacker[ool_attacker+_air_alive(i)]-ipc_attacker[ool_attacker]);
+							matrix[i,j] = 0;
+							continue;
+						}
+					}
+
+					// the rounds in which both sides miss are left out
+					zerohits = attacker_table[i,0]*defender_table[j,0];
+					matrix[i,j] = 0;
+					for (x=0; x<=i; x++)
+						for (y=0; y<=j; y++)
+							if (x+y>0)
+								matrix[Math.Max(i-y,0),Math.Max(j-x,0)] += matrix_buffer*attacker_table[i,x]*defender_table[j,y]/(1-zerohits);
+				}
+			_add_odds_to_result_matrix();
 		}
 		//////////////////////////////////////////////////////////////////////////////////////////////
 		private void _change_odds_amphibious()
@@ -438,9 +670,84 @@ namespace Calculator
 		///////////////////////////////////////////////////////////////////////////////////////////////
 		private void _merge_result_matrix()
 		{
-		
-		
+			for (fighter=0; fighter<=fighter_possibly_hit; fighter++)
+				for (bomber=0; bomber<=bomber_possibly_hit; bomber++)
+					for (i=0; i<table_size; i++)
+						for (j=0; j<table_size; j++)
+						{	output_matrix[i,j]             += result_matrix[fighter,bomber,i,j];
+							output_ipc_matrix[i,j]         += result_matrix[fighter,bomber,i,j]*ipc_matrix[fighter,bomber,i,j];
+							output_retreat_matrix[i,j]     += retreat_matrix[fighter,bomber,i,j];
+							output_ipc_retreat_matrix[i,j] += retreat_matrix[fighter,bomber,i,j]*ipc_matrix[fighter,bomber,i,j];
+							output_amph_matrix[i,j]        += amph_matrix[fighter,bomber,i,j];
+							output_ipc_amph_matrix[i,j]    += ipc_amph_matrix[fighter,bomber,i,j];
+						}
 		}
+		///////////////////////////////////////////////////////////////////////////////////////////////
+		private void _show_results(double amph_odds, double amph_ipc)
+		{	string attacker_string="", defender_string="";
+			double attacker_odds=0, defender_odds=0, retreat_odds=0, ipc_all=0, ipc_retreat=0;
+			double cumulated=0, chance, ipc;
+
+			create_unit_string(ref attacker_string, ref defender_string);
+			for (i=0; i<table_size; i++)
+				for (j=0; j<table_size; j++)
+				{	if (j>0)
+						defender_odds += output_matrix[i,j];
+					else if (i>0)
+						attacker_odds += output_matrix[i,j];
+					retreat_odds += output_retreat_matrix[i,j];
+					ipc_all      += output_ipc_matrix[i,j];
+					ipc_retreat  += output_ipc_retreat_matrix[i,j];
+				}
+
+			attacker_string_textBox.Text      = attacker_string;
+			defender_string_textBox.Text      = defender_string;
+			attacker_odds_textBox.Text        = (100*attacker_odds).ToString("0.00");
+			defender_odds_textBox.Text        = (100*defender_odds).ToString("0.00");
+			no_retreat_odds_textBox.Text      = (100*(1-retreat_odds-amph_odds)).ToString("0.00");
+			retreat_odds_textBox.Text         = (100*retreat_odds).ToString("0.00");
+			retreat_amph_odds_textBox.Text    = (100*amph_odds).ToString("0.00");
+			avg_ipc_textBox.Text              = _average(ipc_all-ipc_retreat-amph_ipc, 1-retreat_odds-amph_odds);
+			avg_retreat_ipc_textBox.Text      = _average(ipc_retreat, retreat_odds);
+			avg_retreat_amph_ipc_textBox.Text = _average(amph_ipc, amph_odds);
+			overall_ipc_textBox.Text          = _average(ipc_all, 1);
+
+			output_dataTable.Columns.Add("attackers left");
+			output_dataTable.Columns.Add("defenders left");
+			output_dataTable.Columns.Add("chance %");
+			output_dataTable.Columns.Add("cumulated %");
+			output_dataTable.Columns.Add("avg IPC");
+
+			// attacker wins by survivors, then both gone
+			for (i=table_size-1; i>=0; i--)
+				_add_row(Convert.ToString(i), 0, output_matrix[i,0], output_ipc_matrix[i,0], ref cumulated);
+
+			// defender holds by survivors; without complete results the attackers left are summed
+			for (j=1; j<table_size; j++)
+			{	chance = ipc = 0;
+				for (i=table_size-1; i>=0; i--)
+					if (complete_results)
+						_add_row(Convert.ToString(i), j, output_matrix[i,j], output_ipc_matrix[i,j], ref cumulated);
+					else
+					{	chance += output_matrix[i,j];
+						ipc    += output_ipc_matrix[i,j];
+					}
+				_add_row("", j, chance, ipc, ref cumulated);
+			}
+
+			output_dataGrid.DataSource = output_dataTable;
+			parent.tabControl1.SelectedTab = tabPage_to_focus;
+		}
+		///////////////////////////////////////////////////////////////////////////////////////////////
+		private void _add_row(string attackers, int defenders, double chance, double ipc, ref double cumulated)
+		{	if (chance<=0)
+				return;
+			cumulated += chance;
+			output_dataTable.Rows.Add(attackers, defenders, (100*chance).ToString("0.00"), (100*cumulated).ToString("0.00"), _average(ipc, chance));
+		}
+		///////////////////////////////////////////////////////////////////////////////////////////////
+		private string _average(double ipc, double chance)
+		{	return (chance>0 ? ipc/chance : 0).ToString("0.000");	}
 		///////////////////////////////////////////////////////////////////////////////////////////////
 		private void _add_odds_to_result_matrix()
 		{	
