@@ -135,7 +135,7 @@ namespace Calculator
 		}
 		///////////////////////////////////////////////////////
 		public void start_calculation()
-		{	double amph_odds=0, amph_ipc=0;
+		{	double amph_odds=0, amph_air_ipc=0, amph_ipc=0;
 
 			_get_input_data_from_tabpage1();
 			_create_input_data();
@@ -150,13 +150,13 @@ namespace Calculator
 			if (amphibious_assault && Retreat_save_air)
 			{	for (i=0; i<table_size; i++)
 					for (j=0; j<table_size; j++)
-					{	amph_odds += output_amph_matrix[i,j];
-						amph_ipc  += output_ipc_amph_matrix[i,j];
+					{	amph_odds    += output_amph_matrix[i,j];
+						amph_air_ipc += output_ipc_amph_matrix[i,j];
 					}
 				_create_input_data_amphibious();
 				// the average value of the air that left is taken off the attacker's loss
 				if (amph_odds>0)
-					ipc_attacker_all -= amph_ipc/amph_odds;
+					ipc_attacker_all -= amph_air_ipc/amph_odds;
 				fighter = bomber = fighter_possibly_hit = bomber_possibly_hit = 0;
 				fighter_in_battle = bomber_in_battle = air_in_battle = 0;
 				amph_matrix     = new double [1,1,table_size,table_size];
@@ -164,15 +164,14 @@ namespace Calculator
 				ipc_matrix      = new double [1,1,table_size,table_size];
 				ipc_amph_matrix = new double [1,1,table_size,table_size];
 				result_matrix   = new double [1,1,table_size,table_size];
+				flag_table      = new bool [2,table_size,table_size];
 				matrix = (double[,]) output_amph_matrix.Clone();
 
 				_make_defender_table();
 				_make_attacker_table();
-				_make_retreat_table();
 				_calculate_matrix();
 				_merge_result_matrix();
 
-				amph_ipc = 0;
 				for (i=0; i<table_size; i++)
 					for (j=0; j<table_size; j++)
 						amph_ipc += result_matrix[0,0,i,j]*ipc_matrix[0,0,i,j];
