@@ -731,7 +731,8 @@ namespace Calculator
 					{	chance += output_matrix[i,j];
 						ipc    += output_ipc_matrix[i,j];
 					}
-				_add_row("", j, chance, ipc, ref cumulated);
+				if (!complete_results)
+					_add_row("", j, chance, ipc, ref cumulated);
 			}
 
 			output_dataGrid.DataSource = output_dataTable;
